@@ -13,8 +13,8 @@ using System.Text;
 public class Calculator : MonoBehaviour
 {
     /// <summary>
-    /// Inputs are read from PlayerPrefs as strings in Start; everything below is recomputed from
-    /// them.
+    /// Inputs are read in Start from the PlayerPrefs floats that StartScene stores; everything below
+    /// is recomputed from them.
     /// </summary>
     public double vm;
     public double vt;
@@ -64,19 +64,15 @@ public class Calculator : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Double.Parse throws on an empty or missing string, so every one of these keys has to be
-        // stored as a string before this scene loads.
-        vm = Double.Parse(PlayerPrefs.GetString("vm"));
-        vt = Double.Parse(PlayerPrefs.GetString("vt"));
-        xnt = Double.Parse(PlayerPrefs.GetString("xnt"));
-        xnp = Double.Parse(PlayerPrefs.GetString("xnp"));
-        // The key is spelled "hegeg", so it has to match that spelling exactly wherever it is
-        // written.
-        hedeg = Double.Parse(PlayerPrefs.GetString("hegeg"));
-        rt1 = Double.Parse(PlayerPrefs.GetString("xplane"));
-        rt2 = Double.Parse(PlayerPrefs.GetString("yplane"));
-        rm1 = Double.Parse(PlayerPrefs.GetString("xrocket"));
-        rm2 = Double.Parse(PlayerPrefs.GetString("yrocket"));
+        vm = PlayerPrefs.GetFloat("vm");
+        vt = PlayerPrefs.GetFloat("vt");
+        xnt = PlayerPrefs.GetFloat("xnt");
+        xnp = PlayerPrefs.GetFloat("xnp");
+        hedeg = PlayerPrefs.GetFloat("hedeg");
+        rt1 = PlayerPrefs.GetFloat("rt1");
+        rt2 = PlayerPrefs.GetFloat("rt2");
+        rm1 = PlayerPrefs.GetFloat("rm1");
+        rm2 = PlayerPrefs.GetFloat("rm2");
 
         plane.transform.position = new Vector3((float)rt1, (float)rt2, 0);
         rocket.transform.position = new Vector3((float)rm1, (float)rm2, 0);

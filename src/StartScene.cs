@@ -75,7 +75,6 @@ public class StartScene : MonoBehaviour
             PlayerPrefs.SetFloat("vm", float.Parse(vm));
             PlayerPrefs.SetFloat("xnp", float.Parse(xnp));
             PlayerPrefs.SetFloat("xnt", float.Parse(xnt));
-            // The key "hedeg" differs from the "hegeg" that Calculator reads.
             PlayerPrefs.SetFloat("hedeg", float.Parse(hedeg));
             PlayerPrefs.SetFloat("scale", float.Parse(scale));
             SceneManager.LoadScene("mainScene");
