@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Vector3 eulerAngles;
-        private readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new List<Transform>();
 
         public Transform Find(string name)
         {
@@ -29,18 +29,13 @@ namespace UnityEngine
         {
             parent.children.Add(this);
         }
-
-        internal IEnumerable<Transform> Children()
-        {
-            return children;
-        }
     }
 
     public class GameObject
     {
         public string name;
         public Transform transform;
-        private readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
         {
@@ -67,11 +62,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        internal IEnumerable<Component> Components()
-        {
-            return components;
         }
 
         public static GameObject Find(string name)

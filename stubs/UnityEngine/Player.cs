@@ -52,14 +52,14 @@ namespace UnityEngine
 
         private static void Collect(Transform transform, List<MonoBehaviour> behaviours)
         {
-            foreach (Component component in transform.gameObject.Components())
+            foreach (Component component in transform.gameObject.components)
             {
                 if (component is MonoBehaviour behaviour)
                 {
                     behaviours.Add(behaviour);
                 }
             }
-            foreach (Transform child in transform.Children())
+            foreach (Transform child in transform.children)
             {
                 Collect(child, behaviours);
             }
