@@ -87,6 +87,7 @@ public class Calculator : MonoBehaviour
         rt2 = plane.transform.position.y;
         calcLocation();
 
+        plane.transform.position = new Vector3((float)rt1, (float)rt2, 0);
         rocket.transform.position = new Vector3((float)rm1, (float)rm2, 0);
     }
 
@@ -119,8 +120,8 @@ public class Calculator : MonoBehaviour
         // vc is the negative rate of change of range, so it stays positive while the missile is
         // closing.
         vc = -(rtm1 * vtm1 + rtm2 * vtm2) / rtm;//closing 
-        // The loop runs inside one frame until vc turns negative, meaning closest approach; the
-        // frame blocks until then.
+        // The loop runs until the next 0.1 s sample, or until vc turns negative, meaning closest
+        // approach, so each frame moves the plane and missile on by one sample.
         while (vc >= 0)
         {
             // Below 1000 units the step is 50 times smaller, 0.0002 against 0.01, to resolve the
@@ -193,7 +194,7 @@ public class Calculator : MonoBehaviour
                     if (s >= 0.09999)//prevent rounding errors
                     {
                         s = 0.0;
-                        continue;
+                        return;
                     }
                 }
             }

@@ -168,14 +168,14 @@ public class DataCollector : MonoBehaviour
 
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step of fixedDeltaTime
+    void FixedUpdate()
     {
         // controls f90 plane down pass GUI
         // get keyboard input axis, and apply to the normal command
         if (showWindow == false)
         {//update plane
-            // The Vertical input axis adds to the turn command a little each frame, so holding a
+            // The Vertical input axis adds to the turn command a little each step, so holding a
             // key makes the turn steadily tighter.
             xnt = xnt + Input.GetAxis("Vertical") / 100 * Time.fixedDeltaTime;
             // Beta is in degrees here; it is converted to radians with pi/180 just below.
@@ -197,13 +197,13 @@ public class DataCollector : MonoBehaviour
             rocket.transform.position = new Vector3((float)rm1/scale, (float)rm2/scale, 0);
             rocket.transform.eulerAngles = new Vector3((float)adjustRocketrotation(), 90, -90);
 
-            // Trapezoid rule: the average of this frame's and last frame's xnc, times the step, is
+            // Trapezoid rule: the average of this step's and last step's xnc, times the step, is
             // added to the total effort.
             double averageXnc = (xnc + oldXnc) / 2 * Time.fixedDeltaTime;
             totalXnc += averageXnc;
             oldXnc = xnc;
 
-            // Add data to be saved at each frame to list
+            // Add data to be saved at each step to list
             list.Add(new string[]{rt1.ToString(),rt2.ToString(),
             rm1.ToString(),
             rm2.ToString(), vc.ToString(), 
@@ -298,7 +298,7 @@ public class DataCollector : MonoBehaviour
     {
         int lengthArray = list.Count;
         totalTime = (System.DateTime.Now - t0).TotalSeconds;
-        // Column 7 of the last row is rtm; row 0 is the header, so at least one frame must have
+        // Column 7 of the last row is rtm; row 0 is the header, so at least one step must have
         // been logged.
         finalRtm = Double.Parse(list[lengthArray -1][7]); //last values
         score = getScore(totalXnc, finalRtm, totalTime);
@@ -307,9 +307,9 @@ public class DataCollector : MonoBehaviour
 
     public void saveResults()
     {
-        // Only scores at least as high as the stored one are written, and the stored one starts at
-        // 0 if there is no file.
-        if(score >= maxScore)
+        // Lower is better: only scores at most the stored one are written, and a stored 0 means
+        // there is no file yet.
+        if(maxScore == 0 || score <= maxScore)
         {
             DirectoryInfo dir = new DirectoryInfo(Application.dataPath + "/Results/");//get the path each system uses to save data files
             if (!dir.Exists)
@@ -384,9 +384,9 @@ public class DataCollector : MonoBehaviour
         //if one of the velocities is 0, then the target hit, therefore the condtion is used to
         //indicate the end of the simulation or safety net in case it overshoots
 
-        xnc = xnp * vc * xlam;
-        // The missile moves by fixedDeltaTime every Update, so its speed on screen depends on
-        // frame rate, not on elapsed time.
+        xlamd = (rtm1 * vtm2 - rtm2 * vtm1) / (rtm * rtm);//line of sight rate
+        xnc = xnp * vc * xlamd;
+        // The missile moves by fixedDeltaTime every FixedUpdate, one physics step.
         rm1 = rm1 + Time.fixedDeltaTime * vm1;// x pos updated for next sample
         rm2 = rm2 + Time.fixedDeltaTime * vm2;//make missile move
     }
@@ -396,14 +396,13 @@ public class DataCollector : MonoBehaviour
     private double adjustRocketrotation()
     {
         double angleTheta = Math.Atan2(rt2 - rm2, rt1 - rm1);
-        // Atan2 returns (-pi, pi]; negative angles are mapped to 180-360 degrees and the result is
-        // returned as 360 minus that angle.
+        // Atan2 returns (-pi, pi]; negative angles have 360 degrees added so they fall in 180-360,
+        // and the result is returned as 360 minus that angle.
         if (angleTheta > -3.141592653589793 && angleTheta < 0)//condtions/mini proof to check if math.A2 is correct
         {
-            //in this range math.A2 is negative and so need to convert to 90-180 
-            angleTheta = Math.Abs(angleTheta);
+            //in this range math.A2 is negative and so need to convert to 180-360
             angleTheta = angleTheta * 180 / 3.141592653589793;
-            angleTheta += 180;
+            angleTheta += 360;
         }
         else
         {

@@ -43,7 +43,7 @@ public class GUIComponents : MonoBehaviour
 
 
         // Exit saves through the same max-score check, so a run is written only if its score is at
-        // least the stored one.
+        // most the stored one.
         if (GUI.Button(new Rect(600, 0, 100, 100), "Exit"))//exit button (useful to speed up results csv)
         {
             UnityEngine.Debug.Log("Exit Button Pressed");

@@ -91,6 +91,7 @@ public class SimulationTests : IDisposable
         Assert.Equal(294.2, Position("Aircraft").x, 0.2);
         Assert.Equal(120, Position("Aircraft").y, 0.01);
         Assert.InRange(Shown("RTM"), 0, 100);
+        Assert.Equal(0, Shown("XNC"), 0.001);
         Assert.Contains("label Plane location: " + Position("Aircraft").x.ToString("0.00") + " 120.00", GUI.screen);
         foreach (string label in new[] { "XNC", "Time", "Current Score", "Max Score" })
         {
@@ -124,17 +125,26 @@ public class SimulationTests : IDisposable
     }
 
     [Fact]
-    public void SaveBelowTheStoredMaxScoreWritesNothing()
+    public void SaveKeepsOnlyAScoreAtMostTheStoredOne()
     {
+        string maxScorePath = Path.Combine(dataPath, "Results", "max_score");
         Directory.CreateDirectory(Path.Combine(dataPath, "Results"));
-        File.WriteAllText(Path.Combine(dataPath, "Results", "max_score"), "1000000000\n");
+        File.WriteAllText(maxScorePath, "1000000000\n");
         Run("click Start", "frames 1");
         RunToResults();
-        Assert.Equal(1000000000, Shown("Max Score"));
+        double score = Shown("Current Score");
         Run("click Save", "frames 1");
 
-        Assert.Empty(ResultFiles("*.csv"));
-        Assert.Equal("1000000000", File.ReadAllText(Path.Combine(dataPath, "Results", "max_score")).Trim());
+        Assert.Single(ResultFiles("*.csv"));
+        Assert.Equal(score, double.Parse(File.ReadAllText(maxScorePath)));
+
+        File.WriteAllText(maxScorePath, "0.000001\n");
+        Run("click Start", "frames 1");
+        RunToResults();
+        Run("click Save", "frames 1");
+
+        Assert.Single(ResultFiles("*.csv"));
+        Assert.Equal("0.000001", File.ReadAllText(maxScorePath).Trim());
         Assert.NotNull(GameObject.Find("StartScene"));
     }
 
@@ -159,12 +169,25 @@ public class SimulationTests : IDisposable
     }
 
     [Fact]
-    public void CalculatorPlacesItsRocketAtTheInterceptInTheFirstFrame()
+    public void RocketBelowThePlanePointsDownAtIt()
+    {
+        Run("type 2 -12000", "click Start", "frames 2");
+
+        double toPlane = Math.Atan2(Position("Aircraft").y - Position("Rocket").y, Position("Aircraft").x - Position("Rocket").x);
+        Assert.Equal(-toPlane * 180 / Math.PI, GameObject.Find("Rocket").transform.eulerAngles.x, 0.5);
+    }
+
+    [Fact]
+    public void CalculatorFliesOneSampleAFrameToTheIntercept()
     {
         Run("click Start", "frames 1", "frames 1");
 
-        Assert.Equal(40000, Position("Calculator Plane").x);
+        Assert.Equal(39900, Position("Calculator Plane").x, 0.5);
+        Assert.Equal(300, Math.Sqrt(Math.Pow(Position("Calculator Rocket").x, 2) + Math.Pow(Position("Calculator Rocket").y, 2)), 0.5);
+
+        Run("frames 110");
         Assert.Equal(29412, Position("Calculator Rocket").x, 5.0);
         Assert.Equal(12000, Position("Calculator Rocket").y, 5.0);
+        Assert.Equal(Position("Calculator Plane").x, Position("Calculator Rocket").x, 1.0);
     }
 }

@@ -23,7 +23,8 @@ namespace UnityEngine
             objects = scenes[sceneName]();
         }
 
-        // One frame as Unity runs it: Start once for each new behaviour, then Update, then OnGUI.
+        // One frame as Unity runs it: Start once for each new behaviour, then one FixedUpdate step while time
+        // runs, then Update, then OnGUI.
         public static void Frame()
         {
             GUI.BeginFrame();
@@ -39,6 +40,10 @@ namespace UnityEngine
                     behaviour.started = true;
                     Call(behaviour, "Start");
                 }
+            }
+            if (Time.timeScale > 0)
+            {
+                behaviours.ForEach(behaviour => Call(behaviour, "FixedUpdate"));
             }
             behaviours.ForEach(behaviour => Call(behaviour, "Update"));
             behaviours.ForEach(behaviour => Call(behaviour, "OnGUI"));
