@@ -93,7 +93,7 @@ public class SimulationTests : IDisposable
         Assert.InRange(Shown("RTM"), 0, 100);
         Assert.Equal(0, Shown("XNC"), 0.001);
         Assert.Contains("label Plane location: " + Position("Aircraft").x.ToString("0.00") + " 120.00", GUI.screen);
-        foreach (string label in new[] { "XNC", "Time", "Current Score", "Max Score" })
+        foreach (string label in new[] { "Time", "Current Score", "Max Score" })
         {
             Shown(label);
         }
@@ -132,6 +132,7 @@ public class SimulationTests : IDisposable
         File.WriteAllText(maxScorePath, "1000000000\n");
         Run("click Start", "frames 1");
         RunToResults();
+        Assert.Equal(1000000000, Shown("Max Score"));
         double score = Shown("Current Score");
         Run("click Save", "frames 1");
 
