@@ -180,8 +180,8 @@ public class DataCollector : MonoBehaviour
             xnt = xnt + Input.GetAxis("Vertical") / 100 * Time.fixedDeltaTime;
             // Beta is in degrees here; it is converted to radians with pi/180 just below.
             beta = beta + xnt;
-            double vtx = vt * Math.Cos(beta * 0.017453292519943295);
-            double vty = vt * Math.Sin(beta * 0.017453292519943295);
+            double vtx = vt * Math.Cos(beta * (Math.PI / 180));
+            double vty = vt * Math.Sin(beta * (Math.PI / 180));
             // The X velocity is negated to match vt1 = -vt cos(beta), so at beta 0 the plane flies
             // toward -x.
             plane.transform.position = plane.transform.position + new Vector3(-1f * ((float)vtx / scale) * Time.fixedDeltaTime, (float)vty / scale * Time.fixedDeltaTime, 0);
@@ -366,7 +366,7 @@ public class DataCollector : MonoBehaviour
     {
         // Beta is kept in degrees in this class, unlike Calculator, so it is converted to radians
         // here.
-        double x = beta * 0.017453292519943295;//gets raidian
+        double x = beta * (Math.PI / 180);//gets raidian
         vt1 = -vt * Math.Cos(x); //vx of target
         vt2 = vt * Math.Sin(x); //vy of target
         he = hedeg / 57.3; //initalise
@@ -398,16 +398,16 @@ public class DataCollector : MonoBehaviour
         double angleTheta = Math.Atan2(rt2 - rm2, rt1 - rm1);
         // Atan2 returns (-pi, pi]; negative angles have 360 degrees added so they fall in 180-360,
         // and the result is returned as 360 minus that angle.
-        if (angleTheta > -3.141592653589793 && angleTheta < 0)//condtions/mini proof to check if math.A2 is correct
+        if (angleTheta > -Math.PI && angleTheta < 0)//condtions/mini proof to check if math.A2 is correct
         {
             //in this range math.A2 is negative and so need to convert to 180-360
-            angleTheta = angleTheta * 180 / 3.141592653589793;
+            angleTheta = angleTheta * 180 / Math.PI;
             angleTheta += 360;
         }
         else
         {
             //no need to change angle anything else is becuase angleTheta is already positive
-            angleTheta = angleTheta * 180 / 3.141592653589793;//convert in degrees
+            angleTheta = angleTheta * 180 / Math.PI;//convert in degrees
         }
         return (360 - angleTheta);
     }
