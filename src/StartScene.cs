@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <short>
+/// <summary>
 /// Start screen, sets up which inital varibales
 /// would like the user to start the main plane simulation.
-/// </short>
+/// </summary>
 public class StartScene : MonoBehaviour
 {
 
