@@ -28,18 +28,18 @@ public class GUIComponents : MonoBehaviour
     {
         //code to display locations and buttons
 
-        System.String positionStringP = string.Format("Plane location: {0:0.00} {1:0.00}", plane.GetComponent<Transform>().position.x, plane.GetComponent<Transform>().position.y);
+        string positionStringP = string.Format("Plane location: {0:0.00} {1:0.00}", plane.GetComponent<Transform>().position.x, plane.GetComponent<Transform>().position.y);
         string positionStringR = string.Format("Rocket location: {0:0.00} {1:0.00}", rocket.GetComponent<Transform>().position.x, rocket.GetComponent<Transform>().position.y);
         // This relies on a scene object named "DataCollector" that has a DataCollector component;
         // Find runs every GUI event.
-        System.String xnt = string.Format("Plane Xnt: {0:0.00}", GameObject.Find("DataCollector").GetComponent<DataCollector>().getXnt()*30);
+        string xntString = string.Format("Plane Xnt: {0:0.00}", GameObject.Find("DataCollector").GetComponent<DataCollector>().getXnt()*30);
 
         GUIStyle colourStyle = new GUIStyle();
         colourStyle.normal.textColor = Color.red;
 
         GUI.Label(new Rect(0, 0, 200, 100), positionStringP, colourStyle);
         GUI.Label(new Rect(300, 0, 200, 100), positionStringR, colourStyle);
-        GUI.Label(new Rect(0, 20, 200, 100), xnt, colourStyle);
+        GUI.Label(new Rect(0, 20, 200, 100), xntString, colourStyle);
 
 
         // Exit saves through the same max-score check, so a run is written only if its score is at
